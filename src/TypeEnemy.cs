@@ -1,0 +1,6 @@
+public enum TypeEnemy {
+	Enemy1,
+	Enemy2,
+	Enemy3,
+	Enemy4
+}
