@@ -451,14 +451,17 @@ public class JobTests
     {
         Start();
         var sounds = Object.FindObjectOfType<PriraDor.SoundManager>();
-        PriraDor.SoundManager.Coin();
-        Assert.True(sounds.coin.isPlaying);
-        PlayerPrefs.SetInt(D("CwlGGwcCOVUtAw=="), 1);
+        Assert.True(sounds.soundBG.isPlaying);
+        Run("show popupSetting", "click popupSetting SoundButton");
+        Assert.False(sounds.soundBG.isPlaying || sounds.soundClickButton.isPlaying);
         Engine.Logs.Clear();
         PriraDor.SoundManager.Coin();
-        PriraDor.SoundManager.PlayHomeBG();
-        Assert.Empty(Engine.Logs);
-        Assert.False(sounds.coin.isPlaying || sounds.soundBG.isPlaying);
+        Run("click popupSetting BackButton");
+        Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("sound"));
+        Assert.False(sounds.coin.isPlaying);
+        Run("show popupSetting", "click popupSetting SoundButton");
+        PriraDor.SoundManager.Coin();
+        Assert.True(sounds.coin.isPlaying && sounds.soundClickButton.isPlaying && sounds.soundBG.isPlaying);
     }
 
     [Fact]

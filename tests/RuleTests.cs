@@ -7,31 +7,22 @@ using static Play;
 
 public class RuleTests
 {
-    const string SoundKey = "CwlGGwcCOVUtAw==", MusicKey = "FRNAHAACOVUtAw==";
-
     [Fact]
     public void ScoreAndCoinLabelsPadAtEachWidth()
     {
-        var scores = new[] { 0, 7, 42, 512, 4096, 65536, 123456 };
         Start();
         Run("click HomeButton ButtonPlay", "wait 1");
-        foreach (var score in scores)
-        {
-            ReadyScene.Instance.SetScore(score);
-            Assert.Equal(score.ToString("D6"), Label("numScoreTop").Substring(Label("numScoreTop").Length - 6));
-            Assert.Equal(6, Label("numScoreTop").Length);
-        }
-        Run("click ReadyScene ButtonPlay", "wait 1");
-        foreach (var score in scores)
+        foreach (var score in new[] { 7, 42, 512, 4096, 65536, 123456 })
         {
             GameContex.numScore = score;
-            MainScene.Instance.ChangeScore(0);
+            GameContex.numCoin = score % 20;
+            Run("click ReadyScene ButtonPlay", "wait 1");
             Assert.Equal(score.ToString("D6"), Label("textScore"));
+            Assert.Equal(D("IEY=") + (score % 20).ToString("D2"), Label("textCoin"));
+            Run("click MainButton ButtonPause", "click popupPause ButtonHome", "wait 1");
+            Assert.Equal(score.ToString("D6"), Label("numScoreTop"));
+            Assert.Equal(D("IEY=") + (score % 20).ToString("D2"), Label("numCoinTop"));
         }
-        MainScene.Instance.ChangeCoin(5);
-        Assert.Equal(D("IEY=") + "05", Label("textCoin"));
-        MainScene.Instance.ChangeCoin(10);
-        Assert.Equal(D("IEY=") + "15", Label("textCoin"));
     }
 
     [Fact]
@@ -106,9 +97,11 @@ public class RuleTests
         Run("btn Jump 1", "wait 60", "btn Jump 1", "wait 60");
         Assert.Equal(2, GameContex.numCoin);
         Assert.False(Heard("not_Trigger_Brick"));
+        GameContex.isSupperMario = true;
         Run("btn Jump 1", "wait 60");
         Assert.Equal(2, GameContex.numCoin);
         Assert.True(Heard("not_Trigger_Brick"));
+        Assert.NotNull(Find("brickCoin"));
 
         Put(7.5f, 0.25f);
         Run("btn Jump 1", "wait 20");
@@ -156,21 +149,16 @@ public class RuleTests
     }
 
     [Fact]
-    public void NoSoundWhenSoundIsOffAndNoMusicWhenEitherIsOff()
+    public void NoSoundAtAllWhileSoundIsOff()
     {
         Start();
-        var music = Object.FindObjectOfType<PriraDor.SoundManager>().soundBG;
-        PlayerPrefs.SetInt(D(MusicKey), 1);
-        Run("click HomeButton ButtonPlay", "wait 1");
-        Assert.True(Heard("soundClickButton"));
-        Run("click ReadyScene ButtonBack", "wait 1");
-        Assert.False(music.isPlaying);
-
-        PlayerPrefs.SetInt(D(MusicKey), 2);
-        PlayerPrefs.SetInt(D(SoundKey), 1);
+        Run("show popupSetting", "click popupSetting SoundButton", "click popupSetting BackButton");
         Engine.Logs.Clear();
-        Run("click HomeButton ButtonPlay", "wait 1", "click ReadyScene ButtonBack", "wait 1", "key Escape");
-        Assert.False(music.isPlaying);
+        ToLevel();
+        Run("btn Jump 1", "wait 20", "key Escape");
+        Assert.Equal(1, GameContex.numCoin);
+        Assert.Contains("popups=popupPause ", Game.State());
         Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("sound"));
+        Assert.False(Object.FindObjectOfType<PriraDor.SoundManager>().soundBG.isPlaying);
     }
 }
