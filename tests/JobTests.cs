@@ -158,9 +158,13 @@ public class JobTests
         Run("wait 66");
         Assert.Null(Find("Enemy1"));
         Assert.False(Player.GetComponent<PlayerController>().playerDie);
-        Above("Enemy4", 3.2f);
+        Above("Enemy3", 2.5f);
         Run("wait 60");
         Assert.Equal(400, GameContex.numScore);
+        Assert.True(Find("Enemy3").GetComponent<EnemyController>().enemyDie);
+        Above("Enemy4", 3.2f);
+        Run("wait 60");
+        Assert.Equal(700, GameContex.numScore);
         Assert.True(Find("Enemy4").GetComponent<EnemyController>().enemyDie);
     }
 

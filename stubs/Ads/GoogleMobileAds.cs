@@ -2,13 +2,12 @@
 // an ad loaded and raises OnAdLoaded; Show raises OnAdOpening (and OnAdStarted for a rewarded video)
 // then OnAdClosed and unloads it. No reward is ever granted.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
-    public enum Gender { Unknown, Male, Female }
+    public enum Gender { Male }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Top }
 
     public class AdSize
     {
@@ -29,13 +28,12 @@ namespace GoogleMobileAds.Api
     public class AdRequest
     {
         public const string TestDeviceSimulator = "SIMULATOR";
-        public readonly List<string> TestDevices = new List<string>(), Keywords = new List<string>();
 
         public class Builder
         {
             readonly AdRequest request = new AdRequest();
-            public Builder AddTestDevice(string deviceId) { request.TestDevices.Add(deviceId); return this; }
-            public Builder AddKeyword(string keyword) { request.Keywords.Add(keyword); return this; }
+            public Builder AddTestDevice(string deviceId) => this;
+            public Builder AddKeyword(string keyword) => this;
             public Builder SetGender(Gender gender) => this;
             public Builder SetBirthday(DateTime birthday) => this;
             public Builder TagForChildDirectedTreatment(bool tag) => this;

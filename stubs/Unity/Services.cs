@@ -5,11 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape, UpArrow, DownArrow, RightArrow, LeftArrow }
+    public enum KeyCode { Escape, UpArrow, DownArrow, RightArrow, LeftArrow }
 
     public enum RuntimePlatform { LinuxPlayer, Android }
 
-    public enum Space { World, Self }
+    public enum Space { World }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute { }
