@@ -234,7 +234,7 @@ namespace Example
         static EnemyController Enemy(GameObject level, TypeEnemy type, float x, float y, string name = null)
         {
             var g = Body(name ?? type.ToString(), x, y, 0.4f, 0.4f, D(type == TypeEnemy.Enemy2 ? "HQhWGBpm" : "HQhWGBo="), level, EnemyLayer);
-            Box(New("head", g, 0f, 0.3f, HeadLayer, D("MANSETwxNlw1Hw==")), 0.2f, 0.2f, true);
+            Box(New("head", g, 0f, 0.4f, HeadLayer, D("MANSETwxNlw1Hw==")), 0.2f, 0.4f, true);
             g.AddComponent<Rigidbody2D>().isKinematic = true;
             g.AddComponent<tk2dSpriteAnimator>();
             g.AddComponent<tk2dSprite>();
