@@ -179,7 +179,7 @@ namespace Example
                 field.SetValue(main, levels[int.Parse(field.Name.Substring(5)) - 1]);
             With<MainButton>("MainButton");
 
-            var player = Body("Player", -2f, 0.25f, 0.3f, 0.5f, D("CApSDAYm"));
+            var player = Body("hero", -2f, 0.25f, 0.3f, 0.5f, D("CApSDAYm"));
             player.AddComponent<Rigidbody2D>().isKinematic = true;
             player.AddComponent<tk2dSpriteAnimator>();
             player.AddComponent<tk2dSprite>();

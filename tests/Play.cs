@@ -33,7 +33,7 @@ static class Play
 
     public static string D(string encoded) => EncryptManager.getInstance().decode(encoded);
 
-    public static GameObject Player => GameObject.Find("Player");
+    public static GameObject Player => GameObject.Find("hero");
 
     public static void Put(float x, float y) => Player.transform.localPosition = new Vector3(x, y, 0f);
 
