@@ -1,6 +1,7 @@
 // Stand-in for Prime31's CharacterController2D (outside code, not served): a small working replacement
 // written from its callers. It moves its object beside a BoxCollider2D, stopped by the solid platforms.
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace Prime31
@@ -22,15 +23,15 @@ namespace Prime31
         {
             var start = transform.position;
             var box = GetComponent<BoxCollider2D>();
+            var platforms = Physics2D.Boxes(platformMask).Where(o => !o.isTrigger && !ReferenceEquals(o, box)).ToList();
             isGrounded = false;
             for (int axis = 0; axis < 2; axis++)
             {
                 float wanted = axis == 0 ? deltaMovement.x : deltaMovement.y, allowed = wanted;
                 Collider2D blocker = null;
                 var (min, max) = box.Bounds();
-                foreach (var other in Physics2D.Boxes(platformMask))
+                foreach (var other in platforms)
                 {
-                    if (other.isTrigger || ReferenceEquals(other, box)) continue;
                     var (omin, omax) = other.Bounds();
                     bool across = axis == 0
                         ? min.y < omax.y - skin && max.y > omin.y + skin

@@ -143,7 +143,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var method = Engine.Method(GetType(), methodName);
             if (method == null)
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
@@ -166,7 +166,7 @@ namespace UnityEngine
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<string, GameObject> resources = new Dictionary<string, GameObject>();
-        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
         static bool building;
         static string pendingScene;
@@ -319,12 +319,18 @@ namespace UnityEngine
 
         internal static void Send(MonoBehaviour b, string message, params object[] args)
         {
-            var type = b.GetType();
-            if (!messages.TryGetValue((type, message), out var method))
-                messages[(type, message)] = method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var method = Method(b.GetType(), message);
             if (method == null) return;
             try { method.Invoke(b, method.GetParameters().Length == 0 ? null : args); }
             catch (TargetInvocationException e) { LogException(e.InnerException); }
+        }
+
+        /// <summary>The instance method of that name, public or not, looked up once per type.</summary>
+        internal static MethodInfo Method(Type type, string name)
+        {
+            if (!methods.TryGetValue((type, name), out var method))
+                methods[(type, name)] = method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            return method;
         }
 
         internal static void LogException(Exception e) => Log("exception " + e.GetType().Name + ": " + e.Message);
@@ -354,22 +360,22 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            var boxes = Physics2D.Boxes(~0).ToList();
+            var boxes = Physics2D.Boxes(~0).Select(b => (box: b, bounds: b.Bounds())).ToList();
             var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
-                    if ((boxes[i].isTrigger || boxes[j].isTrigger) && Touch(boxes[i], boxes[j]))
-                        now.Add((boxes[i], boxes[j]));
+                    if ((boxes[i].box.isTrigger || boxes[j].box.isTrigger) && Touch(boxes[i].bounds, boxes[j].bounds))
+                        now.Add((boxes[i].box, boxes[j].box));
             foreach (var (a, b) in now.Where(p => !touching.Contains(p)).ToList()) Pair(a, b, "OnTriggerEnter2D");
             foreach (var (a, b) in touching.Where(p => !now.Contains(p)).ToList())
                 if (!a.destroyed && !b.destroyed) Pair(a, b, "OnTriggerExit2D");
             touching = now;
         }
 
-        static bool Touch(BoxCollider2D a, BoxCollider2D b)
+        static bool Touch((Vector2 min, Vector2 max) a, (Vector2 min, Vector2 max) b)
         {
-            var (amin, amax) = a.Bounds();
-            var (bmin, bmax) = b.Bounds();
+            var (amin, amax) = a;
+            var (bmin, bmax) = b;
             const float near = 0.01f;
             return amin.x <= bmax.x + near && bmin.x <= amax.x + near && amin.y <= bmax.y + near && bmin.y <= amax.y + near;
         }
