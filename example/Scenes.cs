@@ -143,7 +143,7 @@ namespace Example
         static void BuildMain()
         {
             var main = With<MainScene>("MainScene");
-            main.cameraObj = New("Camera", null, 0f, 1.5f).transform;
+            main.cameraObj = New("Camera").transform;
             main.cameraObj.localPosition = new Vector3(0f, 1.5f, -10f);
             main.postLeftCamera = New("postLeftCamera", main.cameraObj.gameObject, -3.2f, -1.7f).transform;
             main.postRightCamera = New("postRightCamera", main.cameraObj.gameObject, 3.2f, -1.7f).transform;
@@ -193,8 +193,8 @@ namespace Example
         static GameObject Level(int number)
         {
             var level = New("level" + number);
-            New("ground", level, 12f, -0.5f, GroundLayer).AddComponent<BoxCollider2D>().size = new Vector2(32f, 1f);
-            New("ground2", level, 36.5f, -0.5f, GroundLayer).AddComponent<BoxCollider2D>().size = new Vector2(15f, 1f);
+            Box(New("ground", level, 12f, -0.5f, GroundLayer), 32f, 1f, false);
+            Box(New("ground2", level, 36.5f, -0.5f, GroundLayer), 15f, 1f, false);
             Brick(level, "brickCoin", -2f, 2, null);
             Brick(level, "brickMushroom", -1.5f, 0, mushroom);
             Brick(level, "brick0", -1f, 0, null);

@@ -374,16 +374,13 @@ public class JobTests
     {
         Start();
         ToLevel();
-        Put(33.6f, 0.25f);
-        Run("key RightArrow 20", "wait 100", "click popupWin ButtonNext", "wait 1");
+        ReachFlag("click popupWin ButtonNext", "wait 1");
         Assert.Equal(2, GameContex.curLevel);
         Assert.NotNull(Find("level2"));
-        Put(33.6f, 0.25f);
-        Run("key RightArrow 20", "wait 100", "click popupWin ButtonRestart", "wait 1");
+        ReachFlag("click popupWin ButtonRestart", "wait 1");
         Assert.Equal(2, GameContex.curLevel);
         Assert.Contains("popups= ", Run("wait 1"));
-        Put(33.6f, 0.25f);
-        Run("key RightArrow 20", "wait 100", "click popupWin ButtonHome");
+        ReachFlag("click popupWin ButtonHome");
         Assert.Equal(Scenes.Ready, Engine.Scene);
     }
 

@@ -52,6 +52,14 @@ static class Play
     /// <summary>Puts the player above an enemy, to land on its head.</summary>
     public static void Above(string enemy, float height = 1.5f) => Put(Find(enemy).transform.position.x, height);
 
+    /// <summary>Runs from just before the flag pole into it, and waits for the win popup.</summary>
+    public static void ReachFlag(params string[] then)
+    {
+        Put(33.6f, 0.25f);
+        Run("key RightArrow 20", "wait 100");
+        Run(then);
+    }
+
     /// <summary>The highest the player gets within the given frames.</summary>
     public static float Peak(int frames)
     {

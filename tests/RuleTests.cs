@@ -127,8 +127,7 @@ public class RuleTests
         GameContex.curLevel = 11;
         ToLevel();
         Assert.NotNull(Find("level11"));
-        Put(33.6f, 0.25f);
-        Run("key RightArrow 20", "wait 100");
+        ReachFlag();
         Assert.Equal(12, GameContex.nextLevel);
         Assert.Null(Find("btn_Next"));
         Assert.NotNull(Find("lLevelMax"));
