@@ -79,7 +79,7 @@ namespace Example
 
         static GameObject Live(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
 
-        /// <summary>Frame, scene, GameContex, labels, the player, active popups, live enemies and items.</summary>
+        /// <summary>Frame, scene, GameContex, labels, the player, active popups, live enemies, items and win effects.</summary>
         public static string State()
         {
             var live = Engine.Live().ToList();
@@ -88,12 +88,14 @@ namespace Example
             var popups = live.Where(g => g.name.StartsWith("popup")).Select(g => g.name);
             int enemies = live.Count(g => g.GetComponent<EnemyController>() != null || g.GetComponent<EnemyHoaController>() != null);
             int items = live.Count(g => g.GetComponent<Item_Nam_Controller>() != null || g.GetComponent<Item_Hoa_Controller>() != null || g.GetComponent<Item_Sao_Controller>() != null);
+            var effect = UnityEngine.Object.FindObjectOfType<MainScene>()?.effectWinObj;
+            int effects = effect == null ? 0 : live.Count(g => g == effect || g.name == effect.name + "(Clone)");
             return string.Format(CultureInfo.InvariantCulture,
-                "#{0} {1} lives={2} level={3} next={4} score={5} coins={6} super={7} shooting={8} shield={9} | {10} | player={11} | popups={12} | enemies={13} items={14}",
+                "#{0} {1} lives={2} level={3} next={4} score={5} coins={6} super={7} shooting={8} shield={9} | {10} | player={11} | popups={12} | enemies={13} items={14} effects={15}",
                 Engine.Frame, Engine.Scene, GameContex.numLifes, GameContex.curLevel, GameContex.nextLevel, GameContex.numScore, GameContex.numCoin,
                 GameContex.isSupperMario, GameContex.isShooting, GameContex.isShield, string.Join(" ", labels),
                 player == null ? "none" : player.transform.position + " " + player.GetComponent<tk2dSpriteAnimator>().CurrentClip,
-                string.Join(",", popups), enemies, items);
+                string.Join(",", popups), enemies, items, effects);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Example
         public static string Ready => D("CgNSERo=");
         public static string Main => D("FQdaGw==");
 
-        static GameObject fireball, mushroom, flower, star, textCoinAdd, spriteCoinAdd, bulletEnemy4, effectWin, effectAnItem, s1Up;
+        static GameObject fireball, mushroom, flower, star, textCoinAdd, spriteCoinAdd, bulletEnemy4, effectAnItem, s1Up;
 
         static string D(string encoded) => EncryptManager.getInstance().decode(encoded);
 
@@ -68,7 +68,6 @@ namespace Example
                 g.AddComponent<BulletEnemy_Controller>();
                 return g;
             });
-            effectWin = Engine.Prefab(() => Inactive(New("effectWin")));
             effectAnItem = Engine.Prefab(() => New("effectAnItem"));
             s1Up = Engine.Prefab(() => New("s1Up"));
             Engine.RegisterScene(Home, BuildHome);
@@ -154,7 +153,7 @@ namespace Example
             main.textCoinAdd_obj = textCoinAdd;
             main.spriteCoinAdd_obj = spriteCoinAdd;
             main.bulletEnemy4 = bulletEnemy4;
-            main.effectWinObj = effectWin;
+            main.effectWinObj = Inactive(New("effectWin"));
             main.effectAnItem = effectAnItem;
             main.s1Up = s1Up;
             main.mask_HeadTrigger = 1 << BrickLayer;

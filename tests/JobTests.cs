@@ -340,9 +340,8 @@ public class JobTests
         Put(33.6f, 0.25f);
         var flag = Find(D("FAdwGi8xLlw0") + 1).transform;
         float top = flag.localPosition.y;
-        Run("key RightArrow 20");
+        Assert.EndsWith(" effects=1", Run("key RightArrow 20"));
         Assert.True(Heard("keoCo"));
-        Assert.True(MainScene.Instance.effectWinObj.activeSelf);
         Assert.Equal(2, GameContex.nextLevel);
         Assert.True(flag.localPosition.y < top);
         Assert.DoesNotContain("popupWin", Run("wait 80"));
@@ -488,10 +487,13 @@ public class JobTests
     public void Job23_Ads()
     {
         Start();
-        Run("click ShowAdmob ShowBigBanner");
-        Assert.Equal(1, Logged(Opened));
+        Run("click HomeButton ButtonPlay", "wait 1", "click ReadyScene ButtonBack", "wait 1");
+        Assert.Equal(Scenes.Home, Engine.Scene);
+        Assert.Equal(1, Logged(Loaded));
         Run("click ShowAdmob ShowBigBanner");
         Assert.Equal(1, Logged("EQhHEBEnLFAsD1IZQz0rGTYJR1URMTldIUZKEBd6"));
+        Run("click ShowAdmob RequestShowBigBanner", "click ShowAdmob ShowBigBanner");
+        Assert.Equal(2, Logged(Opened));
         Run("click ShowAdmob RequestShowSmallBanner", "click ShowAdmob ShowSmallBanner");
         Assert.Equal(1, Logged("EAddEQ8xGV0UCVIRBjB4XC4DXQFDJj1aPQ9FEAd6"));
         Assert.Equal(1, Logged("EAddEQ8xGV0bClwGBjB4XC4DXQFDJj1aPQ9FEAc="));
@@ -540,13 +542,10 @@ public class JobTests
     {
         Start();
         ToLevel();
-        Run("click MainScene StartEffectWin");
-        Assert.Equal(1, MainScene.Instance.transform.childCount);
-        Run("wait 29");
-        Assert.Equal(1, MainScene.Instance.transform.childCount);
-        Run("wait 1");
-        Assert.Equal(2, MainScene.Instance.transform.childCount);
-        Run("wait 300");
-        Assert.Equal(11, MainScene.Instance.transform.childCount);
+        ReachFlag();
+        Assert.EndsWith(" effects=2", Run("click MainScene StartEffectWin"));
+        Assert.EndsWith(" effects=2", Run("wait 29"));
+        Assert.EndsWith(" effects=3", Run("wait 1"));
+        Assert.EndsWith(" effects=12", Run("wait 300"));
     }
 }

@@ -238,6 +238,7 @@ namespace UnityEngine
             building = true;
             try { build(); } finally { building = false; }
             foreach (var g in objects.Where(g => g.transform.parent is null).ToList()) Wake(g);
+            FlushDestroys();
         }
 
         public static void Press(KeyCode key) => Input.Press(key);
@@ -261,9 +262,7 @@ namespace UnityEngine
                 else if (c.steppedFrame < Frame && time >= c.resumeAt - 1e-6) Advance(c);
             }
             Triggers();
-            foreach (var o in pendingDestroy.ToList()) Flush(o);
-            pendingDestroy.Clear();
-            objects.RemoveAll(g => g.destroyed);
+            FlushDestroys();
             if (pendingScene != null)
             {
                 var name = pendingScene;
@@ -301,6 +300,14 @@ namespace UnityEngine
         {
             g.destroyed = true;
             foreach (var c in g.components) c.destroyed = true;
+        }
+
+        /// <summary>End of frame, or of a scene load's Awakes: what Destroy asked for goes before the next Start.</summary>
+        static void FlushDestroys()
+        {
+            foreach (var o in pendingDestroy.ToList()) Flush(o);
+            pendingDestroy.Clear();
+            objects.RemoveAll(g => g.destroyed);
         }
 
         static void Flush(Object o)
