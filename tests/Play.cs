@@ -43,7 +43,7 @@ static class Play
 
     public static string Label(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
 
-    public static int Logged(string encoded) => Engine.Logs.Count(l => l == "log " + D(encoded));
+    public static int Logged(string encoded) => Count("log " + D(encoded));
 
     public static int Count(string line) => Engine.Logs.Count(l => l == line);
 
