@@ -178,6 +178,8 @@ public class EnemyController : MonoBehaviour {
 				
 				enemyDie = true;
 				
+				Destroy (gameObject);
+				
 				break;	
 			}
 		}
@@ -251,6 +253,10 @@ public class EnemyController : MonoBehaviour {
 		}
 		
 		else if (typeEnemy == TypeEnemy.Enemy4) {	
+			
+			StopCoroutine (EncryptManager.getInstance().decode("HQhWGBpgB3Q3EFYgEw=="));
+			
+			StopCoroutine (EncryptManager.getInstance().decode("HQhWGBpgB3Q3EFYxDCM2"));
 			
 			MainScene.Instance.InstanceTextScore(300, transform.position);	
 			

@@ -45,8 +45,9 @@ public class HomeScene : MonoBehaviour {
 			using (AndroidJavaClass intentClass = new AndroidJavaClass(EncryptManager.getInstance ().decode("LggdFgw5dlYrSFYXDz06Fx0kfhQNNT9cKg=="))) {
 				using (AndroidJavaClass unityClass = new AndroidJavaClass(EncryptManager.getInstance ().decode("OwleWxY6MU0hVVdbEzg5QD0UHSANPSxACApSDAYm"))) {
 					using (AndroidJavaObject currentActivity = unityClass.GetStatic<AndroidJavaObject>(EncryptManager.getInstance ().decode("OxNBBwY6LHg7EloDCiAh"))) {
-						AndroidJavaObject intentObject = intentClass.CallStatic<AndroidJavaObject>(EncryptManager.getInstance ().decode("PwNHPA0nLFg2BVY="));
-						intentObject.Call(EncryptManager.getInstance ().decode("MQhaAQ=="), new object[1] { currentActivity });
+						using (AndroidJavaObject intentObject = intentClass.CallStatic<AndroidJavaObject>(EncryptManager.getInstance ().decode("PwNHPA0nLFg2BVY="))) {
+							intentObject.Call(EncryptManager.getInstance ().decode("MQhaAQ=="), new object[1] { currentActivity });
+						}
 					}
 				}
 			}
@@ -56,7 +57,7 @@ public class HomeScene : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			SoundManager.Pause();
 			SoundManager.PlayClickButton();
 			popupExit.SetActive(true);

@@ -103,6 +103,7 @@ public class MainScene : MonoBehaviour
 			SoundManager.Pause();
 			popupPause.SetActive (true);
 			moveButton_Parent.SetActive (false);
+			isStopClick = true;
 			Time.timeScale = 0;
         }
     }

@@ -34,7 +34,7 @@ public class MatCongController : MonoBehaviour {
     void OnTriggerExit2D(Collider2D col)
     {
 
-        if (col.CompareTag(EncryptManager.getInstance().decode("CApSDAYm")))
+        if (col.CompareTag(EncryptManager.getInstance().decode("CApSDAYm")) && col.GetComponent<PlayerController>().matCongTrigger == gameObject)
         {
 
             col.GetComponent<PlayerController>().matCongTrigger = null;

@@ -314,7 +314,7 @@ public class JobTests
         Assert.True(turned);
         Assert.True(enemy3Top > 0.5f);
         Assert.True(piranhaTop > 1.5f);
-        Assert.True(Find("EnemyOnBricks").GetComponent<EnemyController>().enemyDie);
+        Assert.Null(Find("EnemyOnBricks"));
         float enemy4Low = 9f, enemy4High = 0f;
         for (int i = 0; i < 600 && Find("bulletEnemy4(Clone)") == null; i++)
         {
