@@ -75,7 +75,7 @@ public class Item_Nam_Controller : MonoBehaviour {
 		if (startRun) {
 			ItemStartRun();
 		}
-		RaycastHit2D hitGround = Physics2D.Linecast(new Vector3(transform.position.x -revertBrick,transform.position.y-0.21f),new Vector3(transform.position.x -revertBrick,transform.position.y+0.211f), (int)groundMaskBrick);
+		RaycastHit2D hitGround = Physics2D.Linecast(new Vector3(transform.position.x -revertBrick,transform.position.y-0.21f),new Vector3(transform.position.x -revertBrick,transform.position.y+0.211f), groundMaskBrick);
 		Debug.DrawLine(new Vector3(transform.position.x -revertBrick,transform.position.y-0.21f),new Vector3(transform.position.x -revertBrick,transform.position.y+0.211f),Color.blue);
 		if ( hitGround.collider != null) {
 			normalizedHorizontalSpeed =-normalizedHorizontalSpeed;

@@ -336,7 +336,7 @@ public class PlayerController : MonoBehaviour
 			for(int i = -1 ; i < 2 ; i++)
 			{
 
-				RaycastHit2D _hit = Physics2D.Linecast(new Vector2(transform.position.x - 0.126f*i,transform.position.y + 0.21f), new Vector2(transform.position.x - 0.126f*i,transform.position.y - 0.438f), (int)MainScene.Instance.layerEnemy );
+				RaycastHit2D _hit = Physics2D.Linecast(new Vector2(transform.position.x - 0.126f*i,transform.position.y + 0.21f), new Vector2(transform.position.x - 0.126f*i,transform.position.y - 0.438f), MainScene.Instance.layerEnemy );
 				
 				Debug.DrawLine(new Vector2(transform.position.x - 0.126f*i,transform.position.y + 0.21f), new Vector2(transform.position.x - 0.126f*i,transform.position.y - 0.438f),Color.blue);
 				
@@ -444,7 +444,7 @@ public class PlayerController : MonoBehaviour
 
 
 				Debug.DrawLine(new Vector3(transform.position.x + postX_Add,transform.position.y + postCheck),new Vector3(transform.position.x + postX_Add,transform.position.y + 0.18f), Color.white);
-				RaycastHit2D _infor = Physics2D.Linecast(new Vector3(transform.position.x + postX_Add,transform.position.y + postCheck), new Vector3(transform.position.x + postX_Add,transform.position.y + 0.11f), (int)MainScene.Instance.mask_HeadTrigger);
+				RaycastHit2D _infor = Physics2D.Linecast(new Vector3(transform.position.x + postX_Add,transform.position.y + postCheck), new Vector3(transform.position.x + postX_Add,transform.position.y + 0.11f), MainScene.Instance.mask_HeadTrigger);
 				if(_infor.collider != null && _infor.collider.transform.gameObject.tag == EncryptManager.getInstance().decode("GhRaFgg="))
 				{	
 					isOkPressX2 = false;
