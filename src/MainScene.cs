@@ -159,10 +159,10 @@ public class MainScene : MonoBehaviour
         if (GameContex.numCoin == 30)
         {
             SoundManager.Sound1Up();
-            GameObject coin_ins = (GameObject)Instantiate(s1Up, Vector3.zero, Quaternion.identity);
-            coin_ins.transform.parent = textCoin.transform;
-            coin_ins.transform.localPosition = Vector3.zero;
-            StartCoroutine(Destroy_hOneUp(coin_ins));
+            GameObject oneUp_ins = (GameObject)Instantiate(s1Up, Vector3.zero, Quaternion.identity);
+            oneUp_ins.transform.parent = textCoin.transform;
+            oneUp_ins.transform.localPosition = Vector3.zero;
+            StartCoroutine(Destroy_hOneUp(oneUp_ins));
 
             GameContex.numCoin = 0;
             GameContex.numLifes += 1;
@@ -214,10 +214,10 @@ public class MainScene : MonoBehaviour
     public void StartEffectWin()
     {
 		StartCoroutine (EncryptManager.getInstance().decode("GQJXMAUyPVosMVob"));
-		GameObject coin_ins = (GameObject)Instantiate(effectWinObj, Vector3.zero, Quaternion.identity);
-		Transform coin_ins_trans = coin_ins.transform;
-		coin_ins_trans.parent = transform;
-		coin_ins_trans.localPosition = Vector3.zero;
+		GameObject effectWin_ins = (GameObject)Instantiate(effectWinObj, Vector3.zero, Quaternion.identity);
+		Transform effectWin_ins_trans = effectWin_ins.transform;
+		effectWin_ins_trans.parent = transform;
+		effectWin_ins_trans.localPosition = Vector3.zero;
     }
 	IEnumerator AddEffectWin(){
 		int numeffect = 0;
@@ -225,10 +225,10 @@ public class MainScene : MonoBehaviour
 		{
 			yield return new WaitForSeconds(0.5f);
 			numeffect++;
-            GameObject coin_ins = (GameObject)Instantiate(effectWinObj, Vector3.zero, Quaternion.identity);
-            Transform coin_ins_trans = coin_ins.transform;
-			coin_ins_trans.parent =transform;
-			coin_ins_trans.localPosition = new Vector3 (Random.Range (-30,30)/10f,Random.Range (12,28)/10f,0);
+            GameObject effectWin_ins = (GameObject)Instantiate(effectWinObj, Vector3.zero, Quaternion.identity);
+            Transform effectWin_ins_trans = effectWin_ins.transform;
+			effectWin_ins_trans.parent =transform;
+			effectWin_ins_trans.localPosition = new Vector3 (Random.Range (-30,30)/10f,Random.Range (12,28)/10f,0);
 			if(numeffect>=10)break;
 		}
 	}
