@@ -10,7 +10,7 @@ public class JobTests
     const string Loaded = "EAddEQ8xEVcsA0EGFz0sUDkKfxoCMD1deANFEA0geEs9BVYcFTE8Fw==";
 
     [Fact]
-    public void Job01_HomeScreen()
+    public void HomeScreen()
     {
         Start();
         Assert.Equal(Scenes.Home, Engine.Scene);
@@ -27,7 +27,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_HomeButtons()
+    public void HomeButtons()
     {
         Start();
         Run("click HomeButton ButtonRate");
@@ -41,7 +41,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_ReadyScreen()
+    public void ReadyScreen()
     {
         Start();
         GameContex.numScore = 42;
@@ -63,7 +63,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_LevelStartAndHud()
+    public void LevelStartAndHud()
     {
         Start();
         GameContex.curLevel = 3;
@@ -83,7 +83,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_TimeRunsOut()
+    public void TimeRunsOut()
     {
         Start();
         ToLevel();
@@ -106,7 +106,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_RunAndJump()
+    public void RunAndJump()
     {
         Start();
         ToLevel();
@@ -128,7 +128,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_HighJump()
+    public void HighJump()
     {
         Start();
         ToLevel();
@@ -146,7 +146,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_StompEnemies()
+    public void StompEnemies()
     {
         Start();
         ToLevel();
@@ -169,7 +169,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_Hurt()
+    public void Hurt()
     {
         Start();
         ToLevel();
@@ -195,7 +195,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_Death()
+    public void Death()
     {
         Start();
         ToLevel();
@@ -220,7 +220,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_Bricks()
+    public void Bricks()
     {
         Start();
         ToLevel();
@@ -240,7 +240,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_PowerUps()
+    public void PowerUps()
     {
         Start();
         ToLevel();
@@ -267,7 +267,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_Shooting()
+    public void Shooting()
     {
         Start();
         ToLevel();
@@ -288,7 +288,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_EnemiesMove()
+    public void EnemiesMove()
     {
         Start();
         ToLevel();
@@ -333,7 +333,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_Flag()
+    public void Flag()
     {
         Start();
         ToLevel();
@@ -349,7 +349,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_Pipes()
+    public void Pipes()
     {
         Start();
         ToLevel();
@@ -369,7 +369,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job17_WinPopup()
+    public void WinPopup()
     {
         Start();
         ToLevel();
@@ -384,7 +384,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job18_Pause()
+    public void Pause()
     {
         Start();
         GameContex.numCoin = 5;
@@ -408,7 +408,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job19_ExtraLife()
+    public void ExtraLife()
     {
         Start();
         GameContex.numCoin = 29;
@@ -423,7 +423,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job20_Settings()
+    public void Settings()
     {
         Start();
         Run("show popupSetting");
@@ -447,7 +447,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job21_SoundsObeySettings()
+    public void SoundsObeySettings()
     {
         Start();
         var sounds = Object.FindObjectOfType<PriraDor.SoundManager>();
@@ -465,7 +465,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job22_ScoreTextAndCoinPop()
+    public void ScoreTextAndCoinPop()
     {
         Start();
         ToLevel();
@@ -484,7 +484,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job23_Ads()
+    public void Ads()
     {
         Start();
         Run("click HomeButton ButtonPlay", "wait 1", "click ReadyScene ButtonBack", "wait 1");
@@ -505,7 +505,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job24_HiddenTextRoundTrips()
+    public void HiddenTextRoundTrips()
     {
         var manager = EncryptManager.getInstance();
         var text = "a new line, 0-9 é";
@@ -514,7 +514,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job25_ShieldSpin()
+    public void ShieldSpin()
     {
         Start();
         ToLevel();
@@ -528,7 +528,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job26_ResetButton()
+    public void ResetButton()
     {
         Start();
         ToLevel();
@@ -538,7 +538,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job27_WinFireworks()
+    public void WinFireworks()
     {
         Start();
         ToLevel();
